@@ -25,6 +25,7 @@ namespace ImpromptuRace.Client
 
         public ClientMain()
         {
+            EventHandlers["onClientResourceStart"] += new Action<string>(resourceName => OnClientResourceStart());
             EventHandlers["RequestImpromptuRace"] += new Action<int, int>((requestingPlayer, PlayerRequested) =>
             {
                 if (PlayerRequested == API.GetPlayerFromServerId(-1))
