@@ -64,5 +64,15 @@ namespace CitizenFX.Core
         public EventHandlerDictionary EventHandlers { get; } = new EventHandlerDictionary();
 
         public static void TriggerEvent(string eventName, params object[] args) => World.Raise(World.Local, eventName, args);
+
+        public static void TriggerServerEvent(string eventName, params object[] args) => World.Raise(null, eventName, args);
+
+        public static void TriggerClientEvent(string eventName, params object[] args)
+        {
+            foreach (var player in World.Players)
+            {
+                World.Raise(player, eventName, args);
+            }
+        }
     }
 }
