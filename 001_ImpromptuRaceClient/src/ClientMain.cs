@@ -90,11 +90,7 @@ namespace ImpromptuRace.Client
                                         //Tell other player a race request is being sent...
                                         int us = API.GetPlayerFromServerId(-1);
                                         int them = API.GetPlayerFromServerId(API.NetworkGetPlayerIndexFromPed(nearestplayer));
-                                        TriggerEvent("shnutshack", new
-                                        {
-                                            client = us,
-                                            otherplayer = them
-                                        });
+                                        TriggerServerEvent("shnutshack", us, them);
                                     }
                                 }
                             }

@@ -10,8 +10,7 @@ namespace ImpromptuRace.Server
 			// Both arguments arrive as ints from the client; their order is kept when forwarded.
 			EventHandlers["shnutshack"] += new Action<int, int>((ped, otherPlayer) =>
 			{
-				// TriggerEvent raises the event on this server only, not on clients.
-				TriggerEvent("RequestImpromptuRace", new{ped, otherPlayer});
+				TriggerClientEvent("RequestImpromptuRace", ped, otherPlayer);
 			});
 		}
 	}
