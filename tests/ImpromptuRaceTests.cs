@@ -25,4 +25,14 @@ public class ImpromptuRaceTests
     {
         Assert.Equal(expected, Run(input));
     }
+
+    // Carol, driving too, must ignore the request; Bob's next frame after it shows his own prompt again.
+    [Fact]
+    public void PressingESendsTheChallengeThroughTheServerToTheChallengedPlayerOnly()
+    {
+        var prompt = "Alice: ~w~Press ~y~E~w~ to challenge Bob to a race\n";
+        Assert.Equal(prompt + prompt + "Bob: You have recieved an impromptu race request from: Alice ~w~Press ~y~E~w~ to accept the race\n"
+            + prompt + "Bob: ~w~Press ~y~E~w~ to challenge Alice to a race\n",
+            Run("join Alice 0 0 0\njoin Bob 5 0 0\njoin Carol 200 0 0\ndrive Alice 9\ndrive Carol 9\npress Alice\ntick\ndrive Bob 9\ntick\ntick\n"));
+    }
 }
