@@ -19,6 +19,7 @@ public class ImpromptuRaceTests
     [Theory]
     [InlineData("join Alice 0 0 0\njoin Bob 5 0 0\ndrive Alice 9\ntick\n", "Alice: ~w~Press ~y~E~w~ to challenge Bob to a race\n")]
     [InlineData("join Alice 0 0 0\njoin Bob 5 0 0\ndrive Alice 8.9\ntick\n", "")]
+    [InlineData("join Alice 0 0 0\ndrive Alice 10\ntick\n", "")]
     [InlineData("join Alice 0 0 0\njoin Bob 0 0 20\ndrive Alice 10\ntick\n", "")]
     [InlineData("join Alice 0 0 0\njoin Bob 5 0 0\ndrive Bob 10\nride Alice Bob\ntick\n", "Bob: ~w~Press ~y~E~w~ to challenge Alice to a race\n")]
     public void PromptShowsOnlyToADriverAt20MphWithin20Units(string input, string expected)

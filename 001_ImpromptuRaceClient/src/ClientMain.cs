@@ -28,7 +28,7 @@ namespace ImpromptuRace.Client
             EventHandlers["onClientResourceStart"] += new Action<string>(resourceName => OnClientResourceStart());
             EventHandlers["RequestImpromptuRace"] += new Action<int, int>((requestingPlayer, PlayerRequested) =>
             {
-                if (PlayerRequested == API.GetPlayerFromServerId(-1))
+                if (PlayerRequested == API.PlayerId())
                 {
 
                     this.recievedChallenge = true;
@@ -67,10 +67,10 @@ namespace ImpromptuRace.Client
                                 // offered a challenge.
                                 var drivingof = API.GetPedInVehicleSeat(ourvehicle, -1);
                                 var nearestplayer = API.GetNearestPlayerToEntity(this.ped);
-                                if (drivingof == this.ped)
+                                if (drivingof == this.ped && nearestplayer != -1)
                                 {
                                     var loc = API.GetEntityCoords(this.ped, false);
-                                    var loc2 = API.GetEntityCoords(nearestplayer, false);
+                                    var loc2 = API.GetEntityCoords(API.GetPlayerPed(nearestplayer), false);
                                     // Vdist measures in three dimensions, so height difference
                                     // also counts towards the 20-unit range.
                                     if (API.Vdist(loc[0], loc[1], loc[2], loc2[0], loc2[1], loc2[2]) < 20f)
@@ -78,7 +78,7 @@ namespace ImpromptuRace.Client
                                         // "STRING" with one substring component displays the text
                                         // built in textEntry as help text.
                                         API.BeginTextCommandDisplayHelp("STRING");
-                                        textEntry = "~w~Press ~y~E~w~ to challenge " + API.GetPlayerName(API.GetPlayerFromServerId(API.NetworkGetPlayerIndexFromPed(nearestplayer))) + " to a race";
+                                        textEntry = "~w~Press ~y~E~w~ to challenge " + API.GetPlayerName(nearestplayer) + " to a race";
                                         API.AddTextComponentSubstringPlayerName(textEntry);
                                         API.EndTextCommandDisplayHelp(0, false, true, -1);
                                     }
@@ -88,8 +88,8 @@ namespace ImpromptuRace.Client
                                     if (API.IsControlJustPressed(0, 86))
                                     {
                                         //Tell other player a race request is being sent...
-                                        int us = API.GetPlayerFromServerId(-1);
-                                        int them = API.GetPlayerFromServerId(API.NetworkGetPlayerIndexFromPed(nearestplayer));
+                                        int us = API.PlayerId();
+                                        int them = nearestplayer;
                                         TriggerServerEvent("shnutshack", us, them);
                                     }
                                 }
@@ -106,7 +106,7 @@ namespace ImpromptuRace.Client
 
                         API.AddTextComponentSubstringPlayerName(textEntry);
                         API.EndTextCommandDisplayHelp(0, false, true, -1);
-                        API.Wait(10000);
+                        await Delay(10000);
                         // Both fields are cleared together once the prompt has been shown, so the
                         // next incoming request can set them again.
                         this.recievedChallenge = false;

@@ -9,16 +9,14 @@ namespace CitizenFX.Core.Native
     {
         private static string helpText;
 
-        // Where a native takes a player or a server id, -1 is the local player; entities never take -1.
+        // Where a native takes a player, -1 is the local player; entities never take -1.
         private static Player PlayerOf(int player) => player == -1 ? World.Local : World.Find(player);
 
         public static int GetPlayerPed(int player) => PlayerOf(player).Id;
 
-        public static int GetPlayerFromServerId(int serverId) => PlayerOf(serverId).Id;
+        public static int PlayerId() => World.Local.Id;
 
         public static string GetPlayerName(int player) => PlayerOf(player).Name;
-
-        public static int NetworkGetPlayerIndexFromPed(int ped) => World.Find(ped)?.Id ?? -1;
 
         public static int GetVehiclePedIsIn(int ped, bool lastVehicle) => World.Find(ped)?.Vehicle ?? 0;
 

@@ -1,6 +1,7 @@
 // Stand-in for FiveM's CitizenFX.Core (client and server in one): only what the ImpromptuRace scripts call.
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace CitizenFX.Core
 {
@@ -62,6 +63,8 @@ namespace CitizenFX.Core
     public abstract class BaseScript
     {
         public EventHandlerDictionary EventHandlers { get; } = new EventHandlerDictionary();
+
+        public static Task Delay(int msecs) => Task.Delay(msecs);
 
         public static void TriggerEvent(string eventName, params object[] args) => World.Raise(World.Local, eventName, args);
 
