@@ -66,8 +66,6 @@ namespace CitizenFX.Core
 
         public static Task Delay(int msecs) => Task.Delay(msecs);
 
-        public static void TriggerEvent(string eventName, params object[] args) => World.Raise(World.Local, eventName, args);
-
         public static void TriggerServerEvent(string eventName, params object[] args) => World.Raise(null, eventName, args);
 
         public static void TriggerClientEvent(string eventName, params object[] args)
